@@ -11,6 +11,12 @@ namespace prirenex.AutomaticSlowDownMode
     [HarmonyPatch(typeof(LetterStack), "ReceiveLetter", typeof(Letter), typeof(string), typeof(int), typeof(bool))]
     static public class patch_letterPause
     {
+        [HarmonyPrefix]
+        static public void prefix(out TimeSpeed __state)
+        {
+            __state = Find.TickManager.CurTimeSpeed;
+        }
+
         [HarmonyPostfix]
         static public void postfix(Letter let, TimeSpeed __state)
         {
