@@ -12,7 +12,7 @@ namespace prirenex.AutomaticSlowDownMode
     {
         static StartUp()
         {
-            Core.Log(new System.Func<string>(() => "patch start"));
+            Core.Log(() => "patch start");
             var h = new Harmony(Core.PackageId + ".AutomaticSlowDownMode");
 
             // Applies every [HarmonyPatch] class in this assembly.
