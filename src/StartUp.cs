@@ -13,7 +13,7 @@ namespace prirenex.AutomaticSlowDownMode
         static StartUp()
         {
             Core.Log(() => "patch start");
-            var h = new Harmony(Core.PackageId + ".AutomaticSlowDownMode");
+            var h = new Harmony(Core.PackageId + "." + Core.ModuleId);
 
             // Applies every [HarmonyPatch] class in this assembly.
             h.PatchAll(Assembly.GetExecutingAssembly());
