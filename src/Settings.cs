@@ -17,8 +17,8 @@ namespace prirenex.AutomaticSlowDownMode
             base.ExposeData();
             // Keys must stay unchanged or saved choices are lost and fall back to the default
             // true, which matches the field initialisers.
-            Scribe_Values.Look<bool>(ref AutomaticSlowDown, "automaticSlowDown", true);
-            Scribe_Values.Look<bool>(ref SignalToNormalSpeed, "signalToNormalSpeed", true);
+            Scribe_Values.Look(ref AutomaticSlowDown, "automaticSlowDown", true);
+            Scribe_Values.Look(ref SignalToNormalSpeed, "signalToNormalSpeed", true);
         }
 
         static public void DoWindowContents(Rect rect)
