@@ -31,7 +31,7 @@ namespace prirenex.AutomaticSlowDownMode
 
             // Acts only when the player's auto-pause setting reaches this letter's pause mode,
             // i.e. the letters the game treats as pause-worthy.
-            if (!(Prefs.AutomaticPauseMode < let.def.pauseMode))
+            if (Prefs.AutomaticPauseMode >= let.def.pauseMode)
                 Find.TickManager.CurTimeSpeed = TimeSpeed.Normal;
         }
     }
